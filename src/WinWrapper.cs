@@ -1,0 +1,27 @@
+using System;
+
+namespace csUnit.DefEnvIntegration
+{
+	/// <summary>
+	/// Thin wrapper around a Win32 handle to be passed around as a C# IWin32Window interface
+	/// </summary>
+	internal class WinWrapper : System.Windows.Forms.IWin32Window
+	{
+		private IntPtr _hwnd;
+
+		public WinWrapper(int HandleToWrap)
+		{
+			// The host passes the handle as an int; it is widened to IntPtr for Windows Forms
+			// owners.
+			_hwnd = (IntPtr)HandleToWrap;
+		}
+
+		public IntPtr Handle
+		{
+			get
+			{
+				return _hwnd;
+			}
+		}
+	}
+}
