@@ -24,7 +24,7 @@ namespace csUnit.DefEnvIntegration
         private static System.Windows.Forms.IWin32Window _ownerWnd;
         private string _requestedWizardType;
 
-        public void Execute(object Application, int hwndOwner, ref object[] ContextParams, ref object[] CustomParams, ref wizardResult retval)
+        public void Execute(object Application, IntPtr hwndOwner, ref object[] ContextParams, ref object[] CustomParams, ref wizardResult retval)
         {
             _visualStudio = (EnvDTE._DTE)Application;
             _ownerWnd = new WinWrapper(hwndOwner);

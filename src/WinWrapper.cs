@@ -9,11 +9,9 @@ namespace csUnit.DefEnvIntegration
 	{
 		private IntPtr _hwnd;
 
-		public WinWrapper(int HandleToWrap)
+		public WinWrapper(IntPtr HandleToWrap)
 		{
-			// The host passes the handle as an int; it is widened to IntPtr for Windows Forms
-			// owners.
-			_hwnd = (IntPtr)HandleToWrap;
+			_hwnd = HandleToWrap;
 		}
 
 		public IntPtr Handle
