@@ -42,8 +42,13 @@ namespace csUnit.DefEnvIntegration
 			// restored afterwards.
 			bool Expanded = IsReferencesNodeExpanded(EOMProject);
 
-			// Requires a managed project; a project whose Object is not a VSProject throws here.
-			VSProject VSProj = (VSProject)EOMProject.Object;
+			// Only a managed project, whose Object is a VSProject, takes references; any other gets
+			// none.
+			VSProject VSProj = EOMProject.Object as VSProject;
+			if (VSProj == null)
+			{
+				return;
+			}
 			References ProjRefs = VSProj.References;
 			Reference Ref;
 

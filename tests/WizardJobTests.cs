@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -74,6 +75,33 @@ namespace csUnitVSWizard.Tests
 
 			Assert.Contains(Expected, File.ReadAllText(Path.Combine(Location, Name, FixtureName)));
 			Assert.Contains("Item " + FixtureName + " SubType: Value = Code", Log.ToString());
+		}
+
+		[Fact]
+		public void NewCppProject()
+		{
+			CultureInfo Culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(wizardResult.wizardResultSuccess, Run("class", "LANGUAGE=VC"));
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = Culture;
+			}
+
+			string Folder = Path.Combine(Location, "class");
+			string Changes = Log.ToString();
+			Assert.Contains("Project class: RootNamespace = class1", Changes);
+			Assert.Contains("namespace class1", File.ReadAllText(Path.Combine(Folder, "TestFixture.cpp")));
+			Assert.Contains("StdAfx.cpp Debug compiler: UsePrecompiledHeader = pchCreateUsingSpecific", Changes);
+			Assert.Contains("StdAfx.cpp Release compiler: UsePrecompiledHeader = pchCreateUsingSpecific", Changes);
+			Assert.Equal(File.ReadAllBytes(new csUnit.Core.Configuration().WizardPath + "Templates/VC/StdAfx.h"), File.ReadAllBytes(Path.Combine(Folder, "StdAfx.h")));
+			string Resources = File.ReadAllText(Path.Combine(Folder, "app.rc"));
+			Assert.Contains("LANGUAGE 7, 1", Resources);
+			Assert.Contains("#pragma code_page(1252)", Resources);
+			Assert.DoesNotContain("Reference", Changes);
 		}
 
 		[Fact]

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using EnvDTE;
+using Microsoft.VisualStudio.VCProjectEngine;
 using VSLangProj;
 
 namespace VisualStudio
@@ -33,6 +34,7 @@ namespace VisualStudio
 			MainWindow.Text = "Visual Studio";
 			Dte = New("DTE", typeof(_DTE));
 			Dte.Values["SuppressUI"] = false;
+			Dte.Methods["GetObject"] = A => Named(A[0], "VCLanguageManager", new CppLanguageManager());
 
 			_solution = New("Solution", typeof(Solution));
 			_solutionName = New("Solution", typeof(Property));
@@ -120,9 +122,22 @@ namespace VisualStudio
 			Projects.Values["Parent"] = Dte.Proxy;
 			Project.Values["Collection"] = Projects.Proxy;
 			HostObject Items = New("Project items", typeof(ProjectItems));
-			Items.Methods["AddFromFile"] = A => AddFromFile((string)A[0]);
 			Project.Values["ProjectItems"] = Items.Proxy;
 
+			if (System.IO.Path.GetExtension(Template).ToLower() == ".vcproj")
+			{
+				// A C++ project: its Object is a VCProject whose Files are the items added to it.
+				Dictionary<string, object> VCFiles = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+				Items.Methods["AddFromFile"] = A => AddFromFile((string)A[0], VCFiles);
+				HostObject Files = New("Files", typeof(IVCCollection));
+				Files.Methods["Item"] = A => VCFiles.ContainsKey((string)A[0]) ? VCFiles[(string)A[0]] : null;
+				HostObject CppProject = New("Project " + Name, typeof(VCProject));
+				CppProject.Values["Files"] = Files.Proxy;
+				Project.Values["Object"] = CppProject.Proxy;
+				return Project.Proxy;
+			}
+
+			Items.Methods["AddFromFile"] = A => AddFromFile((string)A[0], null);
 			HostObject References = New("References", typeof(References));
 			HostObject ReferencesNode = New("References node", typeof(UIHierarchyItems));
 			ReferencesNode.Values["Expanded"] = false;
@@ -147,9 +162,10 @@ namespace VisualStudio
 		}
 
 		/// <summary>
-		/// Takes an existing file into the project; a missing file is an error, as in the IDE.
+		/// Takes an existing file into the project; a missing file is an error, as in the IDE. A C++
+		/// project also gets the file's VCFile in VCFiles.
 		/// </summary>
-		private object AddFromFile(string FileName)
+		private object AddFromFile(string FileName, Dictionary<string, object> VCFiles)
 		{
 			if (!File.Exists(FileName))
 			{
@@ -162,7 +178,31 @@ namespace VisualStudio
 			Properties.Methods["Item"] = A => Named(A[0], "SubType", SubType.Proxy);
 			HostObject Item = New("Item " + ShortName, typeof(ProjectItem));
 			Item.Values["Properties"] = Properties.Proxy;
+			if (VCFiles != null)
+			{
+				VCFiles[ShortName] = NewVCFile(ShortName);
+			}
 			return Item.Proxy;
+		}
+
+		/// <summary>
+		/// A C++ file with a Debug and a Release configuration, each with its compiler tool.
+		/// </summary>
+		private object NewVCFile(string ShortName)
+		{
+			Dictionary<string, object> ByName = new Dictionary<string, object>();
+			foreach (string Name in new string[] { "Debug", "Release" })
+			{
+				HostObject Tool = New(ShortName + " " + Name + " compiler", typeof(VCCLCompilerTool));
+				HostObject FileConfiguration = New(ShortName + " " + Name, typeof(VCFileConfiguration));
+				FileConfiguration.Values["Tool"] = Tool.Proxy;
+				ByName[Name] = FileConfiguration.Proxy;
+			}
+			HostObject Configurations = New(ShortName + " configurations", typeof(IVCCollection));
+			Configurations.Methods["Item"] = A => ByName[(string)A[0]];
+			HostObject CppFile = New(ShortName, typeof(VCFile));
+			CppFile.Values["FileConfigurations"] = Configurations.Proxy;
+			return CppFile.Proxy;
 		}
 	}
 }

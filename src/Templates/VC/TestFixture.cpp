@@ -1,5 +1,4 @@
-#using <mscorlib.dll>
-#using <csUnit.dll>
+#include "StdAfx.h"
 
 using namespace csUnit;
 
