@@ -17,7 +17,6 @@ namespace VisualStudio
 	{
 		public readonly Form MainWindow = new Form();
 		public readonly HostObject Dte;
-		private readonly HostObject _solution;
 		private readonly HostObject _solutionName;
 		/// <summary>
 		/// Solution Explorer's items by their path, e.g. "Solution1\Proj\References".
@@ -36,16 +35,16 @@ namespace VisualStudio
 			Dte.Values["SuppressUI"] = false;
 			Dte.Methods["GetObject"] = A => Named(A[0], "VCLanguageManager", new CppLanguageManager());
 
-			_solution = New("Solution", typeof(Solution));
+			HostObject Solution = New("Solution", typeof(Solution));
 			_solutionName = New("Solution", typeof(Property));
 			_solutionName.Values["Value"] = SolutionName;
 			HostObject Properties = New("Solution properties", typeof(Properties));
 			Properties.Methods["Item"] = A => Named(A[0], "Name", _solutionName.Proxy);
-			_solution.Values["Properties"] = Properties.Proxy;
-			_solution.Methods["Close"] = A => Print("Solution closed, save: " + A[0]);
-			_solution.Methods["Create"] = A => CreateSolution((string)A[0], (string)A[1]);
-			_solution.Methods["AddFromTemplate"] = A => AddFromTemplate((string)A[0], (string)A[1], (string)A[2]);
-			Dte.Values["Solution"] = _solution.Proxy;
+			Solution.Values["Properties"] = Properties.Proxy;
+			Solution.Methods["Close"] = A => Print("Solution closed, save: " + A[0]);
+			Solution.Methods["Create"] = A => CreateSolution((string)A[0], (string)A[1]);
+			Solution.Methods["AddFromTemplate"] = A => AddFromTemplate((string)A[0], (string)A[1], (string)A[2]);
+			Dte.Values["Solution"] = Solution.Proxy;
 
 			HostObject Explorer = New("Solution Explorer", typeof(UIHierarchy));
 			Explorer.Methods["GetItem"] = A => GetExplorerItem((string)A[0]);
@@ -67,9 +66,9 @@ namespace VisualStudio
 			return Result;
 		}
 
-		private HostObject New(string Label, params Type[] Types)
+		private HostObject New(string Label, Type Type)
 		{
-			return new HostObject(_log, Label, Types);
+			return new HostObject(_log, Label, Type);
 		}
 
 		private object Print(string Change)

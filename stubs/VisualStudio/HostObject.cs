@@ -10,7 +10,7 @@ using System.Runtime.Remoting.Proxies;
 namespace VisualStudio
 {
 	/// <summary>
-	/// An automation object seen through the interfaces it is created with. A property is read
+	/// An automation object seen through the interface it is created with. A property is read
 	/// from Values and its change is printed; a method is the handler of that name in Methods.
 	/// A member that neither holds throws, as the host would for what it does not offer.
 	/// </summary>
@@ -19,14 +19,14 @@ namespace VisualStudio
 		public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
 		public readonly Dictionary<string, Func<object[], object>> Methods = new Dictionary<string, Func<object[], object>>();
 		private readonly string _label;
-		private readonly Type[] _types;
+		private readonly Type _type;
 		private readonly TextWriter _log;
 
-		public HostObject(TextWriter Log, string Label, params Type[] Types) : base(Types[0])
+		public HostObject(TextWriter Log, string Label, Type Type) : base(Type)
 		{
 			_log = Log;
 			_label = Label;
-			_types = Types;
+			_type = Type;
 		}
 
 		/// <summary>
@@ -81,13 +81,13 @@ namespace VisualStudio
 
 		public string TypeName
 		{
-			get { return _types[0].FullName; }
+			get { return _type.FullName; }
 			set { }
 		}
 
 		public bool CanCastTo(Type FromType, object Obj)
 		{
-			return Array.Exists(_types, T => FromType.IsAssignableFrom(T));
+			return FromType.IsAssignableFrom(_type);
 		}
 		#endregion
 	}
