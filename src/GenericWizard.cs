@@ -35,34 +35,38 @@ namespace csUnit.DefEnvIntegration
             System.Windows.Forms.Cursor oldCursor = System.Windows.Forms.Cursor.Current;
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             bool OldState = VisualStudio.SuppressUI;
-            // IDE prompts are suppressed during generation; the old state is restored at the end.
+            // IDE prompts are suppressed during generation; the old state is restored at the end,
+            // also when the wizard throws.
             VisualStudio.SuppressUI = true;
 
-            string ConfigPath = new csUnit.Core.Configuration().WizardPath;
-            // A single retry with a fresh configuration object if the first read gave an empty
-            // path.
-            if(ConfigPath == string.Empty)
+            try
             {
-                ConfigPath = new csUnit.Core.Configuration().WizardPath;
-            }
-
-            // A null result means the error was already shown and retval stays failure.
-            WizardConfig Config = LoadConfiguration(ConfigPath);
-            if (Config != null)
-            {
-                IWizard wizard = FindRequestedWizard(_requestedWizardType);
-                LanguageHelper language = FindRequestedLanguage(CustomParams, Config, ConfigPath);
-
-                if(wizard != null && language != null)
+                string ConfigPath = new csUnit.Core.Configuration().WizardPath;
+                // A single retry with a fresh configuration object if the first read gave an empty
+                // path.
+                if(ConfigPath == string.Empty)
                 {
-                    retval = wizard.Execute(ContextParams, CustomParams, language, ConfigPath);
+                    ConfigPath = new csUnit.Core.Configuration().WizardPath;
+                }
+
+                // A null result means the error was already shown and retval stays failure.
+                WizardConfig Config = LoadConfiguration(ConfigPath);
+                if (Config != null)
+                {
+                    IWizard wizard = FindRequestedWizard(_requestedWizardType);
+                    LanguageHelper language = FindRequestedLanguage(CustomParams, Config, ConfigPath);
+
+                    if(wizard != null && language != null)
+                    {
+                        retval = wizard.Execute(ContextParams, CustomParams, language, ConfigPath);
+                    }
                 }
             }
-
-            // Not in a finally block, so an exception from the wizard leaves the UI suppressed and
-            // the wait cursor on.
-            VisualStudio.SuppressUI = OldState;
-            System.Windows.Forms.Cursor.Current = oldCursor;
+            finally
+            {
+                VisualStudio.SuppressUI = OldState;
+                System.Windows.Forms.Cursor.Current = oldCursor;
+            }
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace csUnitVSWizard.Tests
 		/// Runs the wizard for a new project named Name under Location; a message box that it shows
 		/// is closed and its text (Mono's MessageBoxForm keeps it in msgbox_text) kept.
 		/// </summary>
-		private wizardResult Run(string Name, string Param, string WizardType = EnvDTE.Constants.vsWizardNewProject, string SolutionName = null)
+		private wizardResult Run(string Name, object Param, string WizardType = EnvDTE.Constants.vsWizardNewProject, string SolutionName = null)
 		{
 			Timer CloseMessageBox = new Timer();
 			CloseMessageBox.Tick += delegate
@@ -125,6 +125,14 @@ namespace csUnitVSWizard.Tests
 
 			Assert.Equal(Expected, Message);
 			Assert.False(Directory.Exists(Location));
+		}
+
+		[Fact]
+		public void AWizardThatThrowsGivesThePromptsBack()
+		{
+			Assert.Throws<InvalidCastException>(() => Run("Proj", 1));
+
+			Assert.EndsWith("DTE: SuppressUI = False" + Environment.NewLine, Log.ToString());
 		}
 	}
 }
