@@ -147,15 +147,13 @@ namespace csUnit.DefEnvIntegration
         {
             LanguageHelper Result = null;
 			
-            object Element;
             string ArgString;
             string LanguageString = "";
 			
             for(int i = 0; i < CustomParams.Length; i++)
             {
-                Element = (object)CustomParams[i];
                 // Every custom parameter must be a string; any other type throws on the cast.
-                ArgString = (string)Element;
+                ArgString = (string)CustomParams[i];
                 ArgString = ArgString.ToUpper() ;
 
                 // Matching is case-insensitive since both the argument and the configured names
