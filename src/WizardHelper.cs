@@ -91,7 +91,7 @@ namespace csUnit.DefEnvIntegration
             FileConfig[] SourceFiles, 
 			ParameterDictionary Parameters)
 		{
-			string SourcePath;
+			string SourceText;
 			string DestPath;
 			bool Added;
             ProjectItem NewEOMItem;
@@ -111,11 +111,11 @@ namespace csUnit.DefEnvIntegration
                 }
                 else
                 {
-                    SourcePath = ReadTemplate(ConfigPath + config.TemplateName);
-                    SourcePath = PopulateTemplate(SourcePath, Parameters);
+                    SourceText = ReadTemplate(ConfigPath + config.TemplateName);
+                    SourceText = PopulateTemplate(SourceText, Parameters);
                     // A failed read gives an empty string, which is still written out as an empty
                     // file.
-                    Added = WriteSource(SourcePath, DestPath);
+                    Added = WriteSource(SourceText, DestPath);
                 }
 
                 if (Added == true)
@@ -236,9 +236,9 @@ namespace csUnit.DefEnvIntegration
         {
             bool expanded = false;
 
-            UIHierarchyItems uiro = GetUIReferencesNode(ProjectToTest);
+            UIHierarchyItems referencesNode = GetUIReferencesNode(ProjectToTest);
 
-            if (uiro != null && uiro.Expanded)
+            if (referencesNode != null && referencesNode.Expanded)
             {
                 expanded = true;
             }
@@ -248,11 +248,11 @@ namespace csUnit.DefEnvIntegration
 
         private static void SetReferencesNodeExpanded(Project ProjectToChange, bool Expanded)
         {
-            UIHierarchyItems uiro = GetUIReferencesNode(ProjectToChange);
+            UIHierarchyItems referencesNode = GetUIReferencesNode(ProjectToChange);
 
-            if (uiro != null)
+            if (referencesNode != null)
             {
-                uiro.Expanded = Expanded;
+                referencesNode.Expanded = Expanded;
             }
         }
 
@@ -270,20 +270,19 @@ namespace csUnit.DefEnvIntegration
 
             for (proj = GetParent(ProjectToTest) as Project; null != proj; proj = GetParent(proj) as Project)
             {
-                string partial = name;
-                name = proj.Name + @"\" + partial;
+                name = proj.Name + @"\" + name;
 
             }
 
             string SolutionName = GenericWizard.VisualStudio.Solution.Properties.Item("Name").Value.ToString();
-            UIHierarchy UILocal = (UIHierarchy)GenericWizard.VisualStudio.Windows.Item(EnvDTE.Constants.vsWindowKindSolutionExplorer).Object;
+            UIHierarchy SolutionExplorer = (UIHierarchy)GenericWizard.VisualStudio.Windows.Item(EnvDTE.Constants.vsWindowKindSolutionExplorer).Object;
             UIHierarchyItems items = null;
 
             try
             {
                 // GetItem throws when the path is not found; that is mapped to null so callers
                 // skip the node.
-                items = UILocal.GetItem(SolutionName + @"\" + name).UIHierarchyItems;
+                items = SolutionExplorer.GetItem(SolutionName + @"\" + name).UIHierarchyItems;
             }
             catch(Exception)
             {
