@@ -17,7 +17,7 @@ namespace csUnit.DefEnvIntegration
 		#region Fields
 
         private ParameterDictionary Parameters = new ParameterDictionary();
-        private bool FExclusive;
+        private bool Exclusive;
         private string SolutionName;
         private bool Silent;
         #endregion
@@ -44,7 +44,7 @@ namespace csUnit.DefEnvIntegration
 			Parameters["GUID_#1"] = System.Guid.NewGuid().ToString("D");
 
 			// get input parameters
-            FExclusive = (bool)ContextParams[4];
+            Exclusive = (bool)ContextParams[4];
             // Silent is read but not used further here.
             SolutionName = (string)ContextParams[5];
             Silent = (bool)ContextParams[6];
@@ -52,7 +52,7 @@ namespace csUnit.DefEnvIntegration
 			// setup the project in Visual Studio
 			Solution OpenSolution = GenericWizard.VisualStudio.Solution;
 			// When exclusive, the open solution is closed and saved before a new one is created.
-			if (FExclusive) 
+			if (Exclusive) 
 			{
 				// Exclusive project, an existing solution will be closed
 				// and this project added to a new solution.
