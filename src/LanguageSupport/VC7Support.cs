@@ -80,15 +80,15 @@ namespace csUnit.DefEnvIntegration.LanguageSupport
 			}
 
 			string LangIDString;
-			long DLGID;
+			long LocaleID;
 
-			DLGID = System.Threading.Thread.CurrentThread.CurrentCulture.LCID;
+			LocaleID = System.Threading.Thread.CurrentThread.CurrentCulture.LCID;
 			// The low 10 bits of the LCID are the primary language id, e.g. 0x0409 gives 9.
-			LangIDString =  System.Convert.ToString((DLGID & 0x3FF));
+			LangIDString =  System.Convert.ToString((LocaleID & 0x3FF));
 			Parameters["PRIMARY_LANG_ID"] = LangIDString;
 			// Dividing by 0x400 shifts out those 10 bits and the next 6 are the sublanguage id, so
 			// 0x0409 gives 1; the sort id bits above them are masked off.
-			LangIDString =  System.Convert.ToString((DLGID / 0x400) & 0x3F);
+			LangIDString =  System.Convert.ToString((LocaleID / 0x400) & 0x3F);
 			Parameters["SUB_LANG_ID"] = LangIDString;
 			LangIDString =  System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ANSICodePage.ToString();
 			Parameters["CODE_PAGE"] = LangIDString;
